@@ -1,0 +1,48 @@
+// Replaces the maker's NextIT.WebServer.Core library, which is not available here: only the
+// members that the program calls.
+using NextIT.Common.Base;
+
+namespace NextIT.WebServer.Core.Base
+{
+    /// <summary>
+    /// What SimpleHttpServer writes back: status, content type and a UTF-8 body.
+    /// </summary>
+    public class FQHttpResponse
+    {
+        public int StatusCode { get; private set; }
+        public string ContentType { get; private set; }
+        public string Body { get; private set; }
+
+        public FQHttpResponse(int statusCode, string contentType, string body)
+        {
+            StatusCode = statusCode;
+            ContentType = contentType;
+            Body = body;
+        }
+
+        public static FQHttpResponse Ok(string text)
+        {
+            return new FQHttpResponse(200, "text/plain; charset=utf-8", text);
+        }
+
+        public static FQHttpResponse NotFound()
+        {
+            return new FQHttpResponse(404, "text/plain; charset=utf-8", "Not Found");
+        }
+
+        public static FQHttpResponse MethodNotAllowed()
+        {
+            return new FQHttpResponse(405, "text/plain; charset=utf-8", "Method Not Allowed");
+        }
+
+        public static FQHttpResponse BadRequest(string text)
+        {
+            return new FQHttpResponse(400, "text/plain; charset=utf-8", text);
+        }
+
+        public static FQHttpResponse Json(object value)
+        {
+            return new FQHttpResponse(200, "application/json; charset=utf-8", JsonConvert2.SerializeObject3(value));
+        }
+    }
+}
