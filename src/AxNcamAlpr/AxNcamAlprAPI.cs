@@ -33,7 +33,7 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
             // 4-element array.
             _nEngineParamSize = Marshal.SizeOf(typeof(NEngineParam));
             IntPtr ptr = Marshal.AllocHGlobal(_nEngineParamSize);
-            if (_axNcamAlpr.vGetEngineParam(ptr.ToInt32()) != Const.NALPR_SUCCESS)
+            if (_axNcamAlpr.vGetEngineParam(ptr.ToInt64()) != Const.NALPR_SUCCESS)
                 throw new Exception("Get NEngineParam Fail");
             _nEngineParam = (NEngineParam)Marshal.PtrToStructure(ptr, typeof(NEngineParam));
 
@@ -41,7 +41,7 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
             AxNcamConfig.Load(ref _nEngineParam);
 
             Marshal.StructureToPtr(_nEngineParam, ptr, false);
-            if (_axNcamAlpr.vSetEngineParam(ptr.ToInt32()) != Const.NALPR_SUCCESS)
+            if (_axNcamAlpr.vSetEngineParam(ptr.ToInt64()) != Const.NALPR_SUCCESS)
             {
                 return;
             }
@@ -63,7 +63,7 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
             _nEngineParam.iWorkImageWidth = imgWidth;
             Marshal.StructureToPtr(_nEngineParam, ptr, false);
 
-            if (_axNcamAlpr.vSetEngineParam(ptr.ToInt32()) != Const.NALPR_SUCCESS)
+            if (_axNcamAlpr.vSetEngineParam(ptr.ToInt64()) != Const.NALPR_SUCCESS)
             {
                 Marshal.FreeHGlobal(ptr);
                 return false;
@@ -146,7 +146,7 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
 
             // The buffer is freed on both the failure and success paths.
             IntPtr ptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(NNumberData)));
-            if (_axNcamAlpr.vGetNumberData(ptr.ToInt32()) != Const.NALPR_SUCCESS)
+            if (_axNcamAlpr.vGetNumberData(ptr.ToInt64()) != Const.NALPR_SUCCESS)
             {
                 Marshal.FreeHGlobal(ptr);
                 throw new Exception("vGetNumberData fail!");
