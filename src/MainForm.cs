@@ -5,7 +5,6 @@ using System;
 using System.Configuration;
 using System.Drawing;
 using System.Windows.Forms;
-using NextIT.WebServer.Core.Config;
 using Japanese.ALPR.Server.WebServer;
 using NextIT.WebServer.Core;
 
@@ -123,6 +122,9 @@ namespace Japanese.ALPR.Server
 
         private void CloseApp_Clicked(object sender, EventArgs e)
         {
+            // Application.Exit does not dispose the form; a tray icon left to the finalizer hangs
+            // Mono at exit.
+            notifyIcon.Dispose();
             Application.Exit();
         }
 
