@@ -83,6 +83,23 @@ namespace Japanese.ALPR.Server.Tests
             return writer.Write(text);
         }
 
+        /// <summary>
+        /// Runs a test on the program's axncam.conf and puts the file back afterwards.
+        /// </summary>
+        public static void KeepingSettings(Action<string> test)
+        {
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "axncam.conf");
+            var saved = File.ReadAllText(path);
+            try
+            {
+                test(path);
+            }
+            finally
+            {
+                File.WriteAllText(path, saved);
+            }
+        }
+
         public static byte[] Encode(Image image, ImageFormat format)
         {
             using (var ms = new MemoryStream())

@@ -74,9 +74,7 @@ namespace Japanese.ALPR.Server.Tests
         [Fact]
         public void UnreadableSettingsFileLeavesTheParameters()
         {
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "axncam.conf");
-            var saved = File.ReadAllText(path);
-            try
+            AppFixture.KeepingSettings(path =>
             {
                 File.WriteAllText(path, "{ not json");
                 var param = new NEngineParam { iWorkImageWidth = 640, iDetectMinWidth = 40 };
@@ -84,11 +82,7 @@ namespace Japanese.ALPR.Server.Tests
                 Assert.False(AxNcamConfig.Load(ref param));
                 Assert.Equal(640, param.iWorkImageWidth);
                 Assert.Equal(40, param.iDetectMinWidth);
-            }
-            finally
-            {
-                File.WriteAllText(path, saved);
-            }
+            });
         }
     }
 }

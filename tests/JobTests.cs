@@ -65,9 +65,7 @@ namespace Japanese.ALPR.Server.Tests
         [Fact]
         public void EngineSettingsAreWrittenOnFirstStartAndAppliedLater()
         {
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "axncam.conf");
-            var saved = File.ReadAllText(path);
-            try
+            AppFixture.KeepingSettings(path =>
             {
                 File.Delete(path);
                 var defaults = new NEngineParam { iAlgo1BlockSize = new[] { 1, 2, 3, 4 }, iWorkImageWidth = 640, iDetectMinWidth = 40 };
@@ -82,11 +80,7 @@ namespace Japanese.ALPR.Server.Tests
                 Assert.True(AxNcamConfig.Load(ref param));
                 Assert.Equal(77, param.iDetectMinWidth);
                 Assert.Equal(640, param.iWorkImageWidth);
-            }
-            finally
-            {
-                File.WriteAllText(path, saved);
-            }
+            });
         }
 
         [Fact]

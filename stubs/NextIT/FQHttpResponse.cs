@@ -9,6 +9,8 @@ namespace NextIT.WebServer.Core.Base
     /// </summary>
     public class FQHttpResponse
     {
+        public const string PlainText = "text/plain; charset=utf-8";
+
         public int StatusCode { get; private set; }
         public string ContentType { get; private set; }
         public string Body { get; private set; }
@@ -22,22 +24,22 @@ namespace NextIT.WebServer.Core.Base
 
         public static FQHttpResponse Ok(string text)
         {
-            return new FQHttpResponse(200, "text/plain; charset=utf-8", text);
+            return new FQHttpResponse(200, PlainText, text);
         }
 
         public static FQHttpResponse NotFound()
         {
-            return new FQHttpResponse(404, "text/plain; charset=utf-8", "Not Found");
+            return new FQHttpResponse(404, PlainText, "Not Found");
         }
 
         public static FQHttpResponse MethodNotAllowed()
         {
-            return new FQHttpResponse(405, "text/plain; charset=utf-8", "Method Not Allowed");
+            return new FQHttpResponse(405, PlainText, "Method Not Allowed");
         }
 
         public static FQHttpResponse BadRequest(string text)
         {
-            return new FQHttpResponse(400, "text/plain; charset=utf-8", text);
+            return new FQHttpResponse(400, PlainText, text);
         }
 
         public static FQHttpResponse Json(object value)

@@ -60,7 +60,7 @@ namespace NextIT.WebServer.Core
             }
             catch (Exception ex)
             {
-                response = new FQHttpResponse(500, "text/plain; charset=utf-8", ex.Message);
+                response = new FQHttpResponse(500, FQHttpResponse.PlainText, ex.Message);
             }
             try
             {
