@@ -34,7 +34,10 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
             _nEngineParamSize = Marshal.SizeOf(typeof(NEngineParam));
             IntPtr ptr = Marshal.AllocHGlobal(_nEngineParamSize);
             if (_axNcamAlpr.vGetEngineParam(ptr.ToInt64()) != Const.NALPR_SUCCESS)
+            {
+                Marshal.FreeHGlobal(ptr);
                 throw new Exception("Get NEngineParam Fail");
+            }
             _nEngineParam = (NEngineParam)Marshal.PtrToStructure(ptr, typeof(NEngineParam));
 
             //Load with cache config
@@ -43,7 +46,8 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
             Marshal.StructureToPtr(_nEngineParam, ptr, false);
             if (_axNcamAlpr.vSetEngineParam(ptr.ToInt64()) != Const.NALPR_SUCCESS)
             {
-                return;
+                Marshal.FreeHGlobal(ptr);
+                throw new Exception("Set NEngineParam Fail");
             }
             else
                 Marshal.FreeHGlobal(ptr);
@@ -58,13 +62,15 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
             if (imgWidth < _nEngineParam.iWorkImageWidth + 30 && imgWidth > _nEngineParam.iWorkImageWidth - 30)
                 return true;
             IntPtr ptr = Marshal.AllocHGlobal(_nEngineParamSize);
-            // The cached struct is updated before the call, so it keeps the new width even if the
-            // engine rejects it.
+            // The cached struct is updated before the call and gets its old width back if the
+            // engine rejects the new one.
+            int oldWidth = _nEngineParam.iWorkImageWidth;
             _nEngineParam.iWorkImageWidth = imgWidth;
             Marshal.StructureToPtr(_nEngineParam, ptr, false);
 
             if (_axNcamAlpr.vSetEngineParam(ptr.ToInt64()) != Const.NALPR_SUCCESS)
             {
+                _nEngineParam.iWorkImageWidth = oldWidth;
                 Marshal.FreeHGlobal(ptr);
                 return false;
             }
