@@ -78,8 +78,8 @@ namespace Japanese.ALPR.Server.WebServer
         }
 
         /// <summary>
-        /// Lazy creation is not locked; two first calls at once could make two instances with
-        /// separate locks.
+        /// Lazy creation is not locked; two first calls at once could make two instances, which
+        /// share one static lock.
         /// </summary>
         public static RecognitionController Instance
         {
@@ -91,6 +91,6 @@ namespace Japanese.ALPR.Server.WebServer
             }
         }
 
-        object _lockCS = new object();
+        static object _lockCS = new object();
     }
 }
