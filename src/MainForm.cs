@@ -103,6 +103,7 @@ namespace Japanese.ALPR.Server
             this.Visible = true;
             this.ShowInTaskbar = true;
             this.Show();
+            this.WindowState = FormWindowState.Normal;
             this.BringToFront();
             isDblClicked = false;
         }
@@ -164,13 +165,15 @@ namespace Japanese.ALPR.Server
             {
                 try
                 {
-                    Image img = System.Drawing.Image.FromFile(fb.FileName);
-                    // Images narrower than 10 pixels are rejected before reaching the engine.
-                    if(img.Width < 10)
+                    using (Image img = System.Drawing.Image.FromFile(fb.FileName))
                     {
-                        throw new Exception("Load image fail");
+                        // Images narrower than 10 pixels are rejected before reaching the engine.
+                        if(img.Width < 10)
+                        {
+                            throw new Exception("Load image fail");
+                        }
+                        AxNcamAlprAPI.Instance.Recognition(fb.FileName, img.Width);
                     }
-                    AxNcamAlprAPI.Instance.Recognition(fb.FileName, img.Width);
                 }
                 catch (Exception ex)
                 {
