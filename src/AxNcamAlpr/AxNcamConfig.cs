@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using Japanese.ALPR.Server.AxNcamAlpr.Models;
-using NextIT.Common.Base;
+using Newtonsoft.Json;
 
 namespace Japanese.ALPR.Server.AxNcamAlpr
 {
@@ -26,13 +26,13 @@ namespace Japanese.ALPR.Server.AxNcamAlpr
                     var newNEngineParamConfig = new NEngineParamConfig();
                     newNEngineParamConfig.CopyFrom(defaultParam);
 
-                    var js = JsonConvert2.SerializeObject3(newNEngineParamConfig);
+                    var js = JsonConvert.SerializeObject(newNEngineParamConfig, Formatting.Indented);
 
                     File.WriteAllText(path, js);
                     return false;
                 }
 
-                var nEngineParamConfig = JsonConvert2.DeserializeObject4<NEngineParamConfig>(File.ReadAllText(path));
+                var nEngineParamConfig = JsonConvert.DeserializeObject<NEngineParamConfig>(File.ReadAllText(path));
                 // A null result leaves the parameters unchanged.
                 if (nEngineParamConfig == null)
                     return false;

@@ -1,6 +1,5 @@
 using Japanese.ALPR.Server.AxNcamAlpr;
 using Japanese.ALPR.Server.AxNcamAlpr.Models;
-using NextIT.Common.Base;
 using NextIT.WebServer.Core.Base;
 using NextIT.WebServer.Core.Controlllers;
 using System;

@@ -1,6 +1,6 @@
 // Replaces the maker's NextIT.WebServer.Core library, which is not available here: only the
 // members that the program calls.
-using NextIT.Common.Base;
+using Newtonsoft.Json;
 
 namespace NextIT.WebServer.Core.Base
 {
@@ -44,7 +44,7 @@ namespace NextIT.WebServer.Core.Base
 
         public static FQHttpResponse Json(object value)
         {
-            return new FQHttpResponse(200, "application/json; charset=utf-8", JsonConvert2.SerializeObject3(value));
+            return new FQHttpResponse(200, "application/json; charset=utf-8", JsonConvert.SerializeObject(value, Formatting.Indented));
         }
     }
 }
