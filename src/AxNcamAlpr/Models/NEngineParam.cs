@@ -26,7 +26,7 @@ namespace Japanese.ALPR.Server.AxNcamAlpr.Models
         public Int32 iAlgo3RangeMax;
 
         public Int32 iWorkImageWidth;
-        // 認識モード sore mode  (NENGINE_SCORE_SECTION or NENGINE_SCORE_TOTAL)
+        // 認識モード score mode  (NENGINE_SCORE_SECTION or NENGINE_SCORE_TOTAL)
         public Int32 iScoreMode;
 
         // for detect
