@@ -158,21 +158,21 @@ namespace Japanese.ALPR.Server
         /// </summary>
         private void testButton_Click(object sender, EventArgs e)
         {
-            OpenFileDialog fb = new OpenFileDialog();
-            fb.Filter = "JPG (*.jpg)|*.jpg|PNG(*.png)|*.png";
+            OpenFileDialog openFileDialog = new OpenFileDialog();
+            openFileDialog.Filter = "JPG (*.jpg)|*.jpg|PNG(*.png)|*.png";
 
-            if (fb.ShowDialog() == DialogResult.OK)
+            if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 try
                 {
-                    using (Image img = System.Drawing.Image.FromFile(fb.FileName))
+                    using (Image img = System.Drawing.Image.FromFile(openFileDialog.FileName))
                     {
                         // Images narrower than 10 pixels are rejected before reaching the engine.
                         if(img.Width < 10)
                         {
                             throw new Exception("Load image fail");
                         }
-                        AxNcamAlprAPI.Instance.Recognition(fb.FileName, img.Width);
+                        AxNcamAlprAPI.Instance.Recognition(openFileDialog.FileName, img.Width);
                     }
                 }
                 catch (Exception ex)
